@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Tiled2Unity
+{
+    /// <summary>
+    /// Declares no members of its own.
+    /// </summary>
+    public class SortingLayerExposed : MonoBehaviour
+    {
+    }
+}
