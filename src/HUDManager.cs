@@ -447,3 +447,31 @@ public class HUDManager : MonoBehaviour
 		hideObjects (11, true);
 	}
 }
+
+public enum currentState { Idle, Jumping }
+
+/// <summary>
+/// One group of objects that HUDManager shows or hides together.
+/// </summary>
+[System.Serializable]
+public class Objetos
+{
+	public List<GameObject> _objetos = new List<GameObject> ();
+}
+
+/// <summary>
+/// One world: _world_ui holds its level slots and _worlds its levels, in the same order.
+/// </summary>
+[System.Serializable]
+public class Worlds
+{
+	public Transform _world_ui;
+	public List<Fase> _worlds = new List<Fase> ();
+}
+
+[System.Serializable]
+public class Fase
+{
+	public GameObject _Fase;
+	public bool isFlipped;
+}

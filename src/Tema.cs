@@ -40,6 +40,27 @@ public class TemaConfig
 
 
 /// <summary>
+/// The UI images that a theme re-skins.
+/// </summary>
+[Serializable]
+public class UiConfig
+{
+    public Image[] background;
+    public Image[] logo;
+    public Image[] botãoLoja;
+    public Image[] botãoPropaganda;
+    public Image[] botãoSetaEsquerda;
+    public Image[] botãoSetaDireitas;
+    public Image[] botãoCreditos;
+    public Image[] botãoConfirmar;
+    public GameObject Loja;
+    public Image botaoReload;
+    public Image botaoPause;
+    public Image HudMoedas;
+}
+
+
+/// <summary>
 /// Ticking Apply applies every theme marked apply, then clears both flags, so it runs once per
 /// request. If several are marked, the later one wins on shared targets.
 /// </summary>
