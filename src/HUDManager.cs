@@ -264,6 +264,8 @@ public class HUDManager : MonoBehaviour
 				LiberaMundo ();
 				LiberaSetas ();
 			GoogleScript.UnlockAchievement(GoogleScript.achievement_GUERREIROSAYAJIM);
+			// Death clears the run coins, so they join the total first.
+			CoinCount += CointCollected;
 			Death ("Voltar");
 
 			}
