@@ -264,9 +264,10 @@ public class HUDManager : MonoBehaviour
 				LiberaMundo ();
 				LiberaSetas ();
 			GoogleScript.UnlockAchievement(GoogleScript.achievement_GUERREIROSAYAJIM);
-			// Death clears the run coins, so they join the total first.
-			CoinCount += CointCollected;
+			// Death clears the run coins, which the lines below still add to the total and report.
+			int coletadas = CointCollected;
 			Death ("Voltar");
+			CointCollected = coletadas;
 
 			}
 		// Progress achievements get this run's jump and coin counts, which are then cleared.

@@ -144,7 +144,7 @@ public class JobTests
 		string[] vencer = { "click Play", "hit Moeda", "wait 0.7", "hit Vitoria", "wait 1.2" };
 		string saida = Rodar (pasta, NaFase.Concat (vencer).Concat (vencer).Concat (new [] { "click Fase 1-1", "wait 1" }).Concat (vencer).ToArray ());
 		Assert.Contains ("coins 1/1 | Mundo 1 | shown 1,2,5,6,8,12 | level Nivel 1-2", saida);
-		Assert.Contains ("achievement_rei_dos_diamantes: +1 steps", saida);
+		Assert.Equal (3, Vezes (saida, "achievement_rei_dos_diamantes: +1 steps"));
 		Assert.Contains ("coins 2/2 | Mundo 1 | shown 0 | level - |", saida);
 		Assert.Contains ("achievement_guerreiro_sayajim: 100%", saida);
 		Assert.Equal (1, Vezes (saida, "AdMob interstitial shown"));
