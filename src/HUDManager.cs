@@ -54,6 +54,13 @@ public class HUDManager : MonoBehaviour
         Evento.Coin += setCoin;
         Evento.SemDinheiro += semDinheiro;
 	}
+	void OnDestroy ()
+	{
+		Evento.DeathGame -= callDeath;
+		Evento.WinGame -= WinGame;
+		Evento.Coin -= setCoin;
+		Evento.SemDinheiro -= semDinheiro;
+	}
 
 	//Metodo para mudar a UI ao retorna do menu
 	public void SetUI(){

@@ -37,6 +37,13 @@ public class Player : MonoBehaviour
 		Evento.Pulo += Jump;
 		Evento.DesPauseGame += DesSetRigidbody;
 	}
+	void OnDestroy ()
+	{
+		Evento.StartGame -= StartGame;
+		Evento.PauseGame -= SetRigidbody;
+		Evento.Pulo -= Jump;
+		Evento.DesPauseGame -= DesSetRigidbody;
+	}
 
 	/// <summary>
 	/// Faces the hero right again if the last run ended flipped, and restores factor.

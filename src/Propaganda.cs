@@ -44,6 +44,10 @@ public class Propaganda : MonoBehaviour
         Evento.DeathGame += showInterstitial;
         Evento.WinGame += showInterstitialWin;
 	}
+	void OnDestroy () {
+		Evento.DeathGame -= showInterstitial;
+		Evento.WinGame -= showInterstitialWin;
+	}
 
     void Update()
     {

@@ -297,7 +297,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The engine's own part: the scenes by build index, the root objects and the frame. A level asked
-	/// for by Application.LoadLevel replaces the scene at the start of the next frame.
+	/// for by Application.LoadLevel replaces the scene at the start of the next frame, after OnDestroy.
 	/// </summary>
 	public static class Engine
 	{
@@ -312,6 +312,8 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			if (nextLevel >= 0) {
+				foreach (Component c in roots.ToArray ().SelectMany (t => Components (t, true)))
+					if (c.awake) Call (c, "OnDestroy", null);
 				roots.Clear ();
 				routines.Clear ();
 				scenes [nextLevel] ();
