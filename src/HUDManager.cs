@@ -204,12 +204,14 @@ public class HUDManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Finishing world 0 saves 1 as the unlocked world count.
+	/// Finishing world 0 saves 1 as the unlocked world count. A lower count never replaces a higher one.
 	/// </summary>
 	public void LiberaMundo(){
 		currentIndex++;
-		mundosLiberados = currentIndex;
-		PlayerPrefs.SetInt ("mundosLiberados",currentIndex);
+		if (currentIndex > mundosLiberados) {
+			mundosLiberados = currentIndex;
+			PlayerPrefs.SetInt ("mundosLiberados",currentIndex);
+		}
 	}
 	/// <summary>
 	/// Enables the arrows once any world past the first is unlocked. Nothing here disables them
