@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Each test runs the built example in a fresh folder with its own typed lines.
-public class JobTests
+public class GameTests
 {
 	static readonly string[] NaFase = { "wait 0.4", "click Jogar", "click Fase 1-1", "wait 1" };
 
@@ -47,7 +47,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job01_BootLoadsTheMenuAfterAFraction ()
+	public void BootLoadsTheMenuAfterAFraction ()
 	{
 		string[] s = Status (Rodar (Pasta (), "wait 0.2", "wait 0.2"));
 		Assert.Equal ("loading", s [1]);
@@ -55,7 +55,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_LevelSelectShowsSavedProgress ()
+	public void LevelSelectShowsSavedProgress ()
 	{
 		string saida = Rodar (Pasta ("Liberado01=1\nStar00=2\nmundosLiberados=1\nCoinCount=50"), "wait 0.4", "show Cadeado 1-2", "show Estrela 1-1 2", "show Estrela 1-1 3", "show SetaDireita");
 		Assert.Contains ("Cadeado 1-2 inactive", saida);
@@ -66,7 +66,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_FreshStartKeepsLocksAndArrowsLocked ()
+	public void FreshStartKeepsLocksAndArrowsLocked ()
 	{
 		string saida = Rodar (Pasta (), "wait 0.4", "click Jogar", "show Cadeado 1-1", "show Cadeado 1-2", "click SetaDireita");
 		Assert.Contains ("Cadeado 1-1 inactive", saida);
@@ -76,14 +76,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_WorldArrowsWrapBothWays ()
+	public void WorldArrowsWrapBothWays ()
 	{
 		string[] s = Status (Rodar (Pasta ("mundosLiberados=1"), "wait 0.4", "click Jogar", "click SetaEsquerda", "click SetaDireita", "click SetaDireita"));
 		Assert.Equal (new [] { "Mundo 2", "Mundo 1", "Mundo 2" }, s.Skip (3).Select (l => l.Split ('|') [1].Trim ()));
 	}
 
 	[Fact]
-	public void Job04_PickingAFlippedLevelShowsItMirrored ()
+	public void PickingAFlippedLevelShowsItMirrored ()
 	{
 		string saida = Rodar (Pasta ("Liberado01=1"), "wait 0.4", "click Jogar", "click Fase 1-2", "wait 1", "show Main Camera", "show Moeda");
 		Assert.Contains ("| shown 1,2,5,6,8,12 | level Nivel 1-2 | hero (0.00, 0.50, 0.00) v(0.00, 0.00) | camera (0.00, 2.00, 0.00)", saida);
@@ -92,7 +92,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_StartFreesTheHeroWhichRuns ()
+	public void StartFreesTheHeroWhichRuns ()
 	{
 		string[] s = Status (Rodar (Pasta (), NaFase.Concat (new [] { "wait 0.5", "click Play", "wait 1" }).ToArray ()));
 		Assert.Contains ("hero (0.00, 0.50, 0.00) v(0.00, 0.00)", s [5]);
@@ -100,7 +100,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_TapJumpsOnlyWhenRunningAndGrounded ()
+	public void TapJumpsOnlyWhenRunningAndGrounded ()
 	{
 		string saida = Rodar (Pasta (), NaFase.Concat (new [] { "touch", "click Play", "touch", "touch" }).ToArray ());
 		Assert.Equal (1, Vezes (saida, "sound: pulo"));
@@ -108,7 +108,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_TrocaWallTurnsTheHeroRound ()
+	public void TrocaWallTurnsTheHeroRound ()
 	{
 		string saida = Rodar (Pasta (), NaFase.Concat (new [] { "click Play", "hit Parede", "show Player", "show Barreira" }).ToArray ());
 		Assert.Contains ("localScale=(-1.00, 1.00, 1.00)", saida);
@@ -118,7 +118,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_CameraFollowsOnlyBetweenTheZones ()
+	public void CameraFollowsOnlyBetweenTheZones ()
 	{
 		string[] s = Status (Rodar (Pasta (), NaFase.Concat (new [] { "click Play", "wait 0.5", "hit Follow", "wait 1", "hit Desfollow", "wait 1" }).ToArray ()));
 		Func<string, string> camera = l => l.Substring (l.IndexOf ("camera"));
@@ -128,7 +128,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_CoinFliesToTheHudThenCounts ()
+	public void CoinFliesToTheHudThenCounts ()
 	{
 		string saida = Rodar (Pasta (), NaFase.Concat (new [] { "click Play", "hit Moeda", "wait 0.5", "show Moeda" }).ToArray ());
 		string[] s = Status (saida);
@@ -138,7 +138,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_WinsUnlockLevelsAndWorldsAndEveryThirdShowsAnInterstitial ()
+	public void WinsUnlockLevelsAndWorldsAndEveryThirdShowsAnInterstitial ()
 	{
 		string pasta = Pasta ();
 		string[] vencer = { "click Play", "hit Moeda", "wait 0.7", "hit Vitoria", "wait 1.2" };
@@ -160,7 +160,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_DeathDropsRunCoinsAndReloadsTheLevelReset ()
+	public void DeathDropsRunCoinsAndReloadsTheLevelReset ()
 	{
 		string pasta = Pasta ();
 		string saida = Rodar (pasta, NaFase.Concat (new [] { "click Play", "hit Moeda", "wait 0.5", "hit Parede", "hit Morte", "wait 1.1", "show Moeda", "show Barreira" }).ToArray ());
@@ -171,7 +171,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_DeathAdsInterstitialEverySecondVideoEveryThird ()
+	public void DeathAdsInterstitialEverySecondVideoEveryThird ()
 	{
 		string[] morrer = { "click Play", "hit Morte", "wait 1.1" };
 		// What each death prints comes before the status lines 6, 9, 12 and 15.
@@ -182,7 +182,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_PauseFreezesTheHeroAndIgnoresTaps ()
+	public void PauseFreezesTheHeroAndIgnoresTaps ()
 	{
 		string saida = Rodar (Pasta (), NaFase.Concat (new [] { "click Play", "click Pause", "wait 0.5", "touch", "click Continuar", "wait 0.2" }).ToArray ());
 		string[] s = Status (saida);
@@ -193,7 +193,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_MenuPanelsAndBackToTheMenu ()
+	public void MenuPanelsAndBackToTheMenu ()
 	{
 		string[] s = Status (Rodar (Pasta (), "wait 0.4", "click Creditos", "click Fechar Creditos", "click Loja", "click Fechar Loja",
 			"click Jogar", "click Fase 1-1", "wait 1", "click Pause", "click Menu", "wait 0.6", "click Voltar"));
@@ -203,7 +203,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_FinishedRewardedVideoAdds100SavedCoins ()
+	public void FinishedRewardedVideoAdds100SavedCoins ()
 	{
 		string pasta = Pasta ();
 		string saida = Rodar (pasta, "wait 0.4", "click Video");
@@ -213,7 +213,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_StoreBuysPicksAndRefusesWithTooFewCoins ()
+	public void StoreBuysPicksAndRefusesWithTooFewCoins ()
 	{
 		string pasta = Pasta ("CoinCount=200");
 		string saida = Rodar (pasta, "wait 0.4", "click Loja", "click Personagem 2", "show Player");
@@ -230,7 +230,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_ThemeAppliesSpritesAdIdsAndAnimators ()
+	public void ThemeAppliesSpritesAdIdsAndAnimators ()
 	{
 		string saida = Rodar (Pasta (), "wait 0.4", "theme 1", "show Fundo", "show Loja", "show GameManager");
 		Assert.Contains ("Image: sprite=Noite backgroundSpr", saida);
